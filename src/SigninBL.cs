@@ -1,0 +1,42 @@
+using System;
+using HighriseHRDataAccessLayer;
+using HighriseHREntity;
+
+namespace HighriseHRBusinessLayer
+{
+    /// <summary>
+    /// Sign-in calls pass straight to SigninDL after setting the shared static connection string.
+    /// </summary>
+    public class SigninBL
+    {
+        SigninDL objLoginDL;
+        public SigninBL(string ConString)
+        {
+            HighriseHRDataAccessLayer.SqlHelper.strConnectionString = ConString;
+            objLoginDL = new HighriseHRDataAccessLayer.SigninDL();
+        }
+
+        public System.Data.DataTable Signin(int EmpId, double Latitude, double Longitude, string Identification)
+        {
+            return objLoginDL.Signin(EmpId, Latitude, Longitude, Identification);
+        }
+
+        /// <summary>
+        /// This overload also passes the caller's track time and remark through to the data layer.
+        /// </summary>
+        public System.Data.DataTable Signin(int EmpId, double Latitude, double Longitude, string Identification, DateTime TrackDateTime, string Remark)
+        {
+            return objLoginDL.Signin(EmpId, Latitude, Longitude, Identification, TrackDateTime, Remark);
+        }
+
+        public System.Data.DataSet GetSigninStatus(int EmpId)
+        {
+            return objLoginDL.GetSigninStatus(EmpId);
+        }
+
+        public void SaveLocations(EmpLocations trackLocDtl)
+        {
+            objLoginDL.SaveLocations(trackLocDtl);
+        }
+    }
+}
