@@ -1,0 +1,10 @@
+CREATE TABLE Employee (Emp_Id INTEGER PRIMARY KEY, EmpName TEXT, UserName TEXT, Password TEXT, OrgCode TEXT, Reporting_Emp_Id INTEGER, Identification TEXT, FireBaseId TEXT);
+CREATE TABLE Reason (Reason_Id INTEGER PRIMARY KEY, Reason TEXT);
+CREATE TABLE LeaveType (Leave_Type INTEGER PRIMARY KEY, Leave_Name TEXT);
+CREATE TABLE LeaveBalance (Emp_Id INTEGER, Leave_Type INTEGER, Yearly REAL);
+CREATE TABLE Muster (Emp_Id INTEGER, Muster_date TEXT, Sign_In TEXT, Sign_Out TEXT, PRIMARY KEY (Emp_Id, Muster_date));
+CREATE TABLE MusterApp (MusterApp_Id INTEGER PRIMARY KEY, Emp_Id INTEGER, MusterApp_Date TEXT, Muster_date TEXT, Reason_Id INTEGER, Log_Type INTEGER, Sign_In TEXT, Sign_Out TEXT, Remark TEXT, Status INTEGER DEFAULT 0, MusterApp_Desc TEXT);
+CREATE TABLE LeaveApp (LeaveApp_Id INTEGER PRIMARY KEY, Emp_Id INTEGER, LeaveApp_Date TEXT, Leave_Type INTEGER, Leave_Date TEXT, Appl_Type INTEGER, Reason TEXT, Remark TEXT, Status INTEGER DEFAULT 0, Status_Desc TEXT);
+CREATE TABLE TrackLocation (SrNo INTEGER PRIMARY KEY, Emp_Id INTEGER, TrackTime TEXT, Latitude REAL, Longitude REAL, Remark TEXT, LocationName TEXT);
+CREATE TABLE Location (Guid INTEGER, LocationName TEXT, Latitude REAL, Longitude REAL);
+CREATE TABLE AppVersion (Module_Id INTEGER, VersionNo TEXT);
