@@ -16,12 +16,11 @@ namespace HighriseHRBusinessLayer
             attDL = new HighriseHRDataAccessLayer.AttendanceDL();
         }
         /// <summary>
-        /// The data layer result is discarded, and this always returns an empty string.
+        /// Returns the employee's Muster rows of Date's month as JSON text, "[]" when none.
         /// </summary>
         public string GetAttendanceDetailByMonth(int EmpId, DateTime Date)
         {
-            attDL.GetAttendanceDetailByMonth(EmpId, Date);
-            return "";
+            return attDL.GetAttendanceDetailByMonth(EmpId, Date);
         }
     }
 }

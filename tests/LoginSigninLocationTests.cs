@@ -43,6 +43,16 @@ namespace HighriseHRBusinessLayer.Tests
         }
 
         [Fact]
+        public void AttendanceDetailOfAMonth()
+        {
+            Exec("INSERT INTO Muster VALUES (2, '2026-03-09', NULL, NULL), (2, '2026-03-07', '2026-03-07 09:00', NULL), (2, '2026-04-01', NULL, NULL), (3, '2026-03-08', NULL, NULL)");
+            AttendanceBL objAttendanceBL = new AttendanceBL(ConString);
+            Assert.Equal("[{\"Muster_date\":\"2026-03-07\",\"Sign_In\":\"2026-03-07 09:00\",\"Sign_Out\":null},{\"Muster_date\":\"2026-03-09\",\"Sign_In\":null,\"Sign_Out\":null}]",
+                objAttendanceBL.GetAttendanceDetailByMonth(2, new DateTime(2026, 3, 15)));
+            Assert.Equal("[]", objAttendanceBL.GetAttendanceDetailByMonth(2, new DateTime(2026, 5, 1)));
+        }
+
+        [Fact]
         public void SavedLocationsOfOneDayInTimeOrder()
         {
             EmpLocations objEmpLocations = new EmpLocations { EmpId = 3, lstLocations = new List<TrackLocationDetails>() };

@@ -21,10 +21,6 @@ namespace HighriseHRDataAccessLayer
                 new SqliteParameter("@EmpId", EmpId));
         }
 
-        /// <summary>
-        /// Muster rows from the first day of the month PrevNumberOfMonths before CurDate's through
-        /// CurDate: green when signed in and out, orange when signed in only.
-        /// </summary>
         public DataTable GetMusterOfMonth(int EmpId, DateTime CurDate, int PrevNumberOfMonths)
         {
             DateTime FromDate = new DateTime(CurDate.Year, CurDate.Month, 1).AddMonths(-PrevNumberOfMonths);
@@ -101,10 +97,7 @@ namespace HighriseHRDataAccessLayer
                 new SqliteParameter("@LeaveType", leaveType));
         }
 
-        /// <summary>
-        /// Sets each application's status and remark; an approved one puts its time into that day's
-        /// Muster row. Hands back the Emp_Ids of the approved and of the rejected applications.
-        /// </summary>
+        // An approved application puts its time into that day's Muster row.
         public void ActionOnMuster(ref List<MusterDetailsForAction> lstMusterDetailsForAction, out string strEmpApprovedIds, out string strEmpRejectedIds)
         {
             List<string> lstApproved = new List<string>();

@@ -12,11 +12,7 @@ namespace HighriseHRDataAccessLayer
             return Signin(EmpId, Latitude, Longitude, Identification, DateTime.Now, "");
         }
 
-        /// <summary>
-        /// Only from the device stored at login: the day's first call sets Sign_In, a later one
-        /// Sign_Out, and each adds the point to TrackLocation. Returns the day's Muster row, or an
-        /// empty table for another device.
-        /// </summary>
+        // Only from the device stored at login: the day's first call sets Sign_In, a later one Sign_Out.
         public DataTable Signin(int EmpId, double Latitude, double Longitude, string Identification, DateTime TrackDateTime, string Remark)
         {
             return SqlHelper.ExecuteDataTable(
