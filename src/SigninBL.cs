@@ -9,16 +9,16 @@ namespace HighriseHRBusinessLayer
     /// </summary>
     public class SigninBL
     {
-        SigninDL objLoginDL;
+        SigninDL objSigninDL;
         public SigninBL(string ConString)
         {
             HighriseHRDataAccessLayer.SqlHelper.strConnectionString = ConString;
-            objLoginDL = new HighriseHRDataAccessLayer.SigninDL();
+            objSigninDL = new HighriseHRDataAccessLayer.SigninDL();
         }
 
         public System.Data.DataTable Signin(int EmpId, double Latitude, double Longitude, string Identification)
         {
-            return objLoginDL.Signin(EmpId, Latitude, Longitude, Identification);
+            return objSigninDL.Signin(EmpId, Latitude, Longitude, Identification);
         }
 
         /// <summary>
@@ -26,17 +26,17 @@ namespace HighriseHRBusinessLayer
         /// </summary>
         public System.Data.DataTable Signin(int EmpId, double Latitude, double Longitude, string Identification, DateTime TrackDateTime, string Remark)
         {
-            return objLoginDL.Signin(EmpId, Latitude, Longitude, Identification, TrackDateTime, Remark);
+            return objSigninDL.Signin(EmpId, Latitude, Longitude, Identification, TrackDateTime, Remark);
         }
 
         public System.Data.DataSet GetSigninStatus(int EmpId)
         {
-            return objLoginDL.GetSigninStatus(EmpId);
+            return objSigninDL.GetSigninStatus(EmpId);
         }
 
         public void SaveLocations(EmpLocations trackLocDtl)
         {
-            objLoginDL.SaveLocations(trackLocDtl);
+            objSigninDL.SaveLocations(trackLocDtl);
         }
     }
 }
