@@ -164,10 +164,10 @@ namespace HighriseHRBusinessLayer
         /// Application and leave dates get the same day-month-year to month/day/year rewrite when
         /// they hold a dash.
         /// </summary>
-        public List<LeaveApplicationBrowse> GetLeaveApplications(int EmpId, enLeaveDisplayMode musterDisplayMode, enLeaveStatus leaveStatus, int leaveType)
+        public List<LeaveApplicationBrowse> GetLeaveApplications(int EmpId, enLeaveDisplayMode leaveDisplayMode, enLeaveStatus leaveStatus, int leaveType)
         {
             List<LeaveApplicationBrowse> lstLeaveApplicationBrowse = new List<LeaveApplicationBrowse>();
-            DataTable dt = applicationDL.GetLeaveApplications(EmpId, musterDisplayMode, leaveStatus, leaveType);
+            DataTable dt = applicationDL.GetLeaveApplications(EmpId, leaveDisplayMode, leaveStatus, leaveType);
             if (dt != null)
             {
                 foreach (DataRow dr in dt.Rows)

@@ -84,9 +84,9 @@ namespace HighriseHRDataAccessLayer
                 new SqliteParameter("@Status", (int)musterStatus));
         }
 
-        public DataTable GetLeaveApplications(int EmpId, enLeaveDisplayMode musterDisplayMode, enLeaveStatus leaveStatus, int leaveType)
+        public DataTable GetLeaveApplications(int EmpId, enLeaveDisplayMode leaveDisplayMode, enLeaveStatus leaveStatus, int leaveType)
         {
-            string strOwner = musterDisplayMode == enLeaveDisplayMode.Self ? "a.Emp_Id" : "e.Reporting_Emp_Id";
+            string strOwner = leaveDisplayMode == enLeaveDisplayMode.Self ? "a.Emp_Id" : "e.Reporting_Emp_Id";
             return SqlHelper.ExecuteDataTable(
                 "SELECT a.LeaveApp_Id, strftime('%d-%m-%Y %H:%M', a.LeaveApp_Date) AS LeaveApp_Date, a.Leave_Type, t.Leave_Name, " +
                 "strftime('%d-%m-%Y', a.Leave_Date) AS Leave_Date, a.Status, a.Reason, a.Appl_Type, e.EmpName, a.Status_Desc, a.Remark " +
