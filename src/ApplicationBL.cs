@@ -43,8 +43,7 @@ namespace HighriseHRBusinessLayer
         public List<MusterMonthlyDetails> GetMusterOfMonth(int EmpId, DateTime CurDate, int PrevNumberOfMonths)
         {
             List<MusterMonthlyDetails> lstMusterMonthlyDetails = new List<MusterMonthlyDetails>();
-            DataTable dt = new DataTable();
-            dt = applicationDL.GetMusterOfMonth(EmpId, CurDate, PrevNumberOfMonths);
+            DataTable dt = applicationDL.GetMusterOfMonth(EmpId, CurDate, PrevNumberOfMonths);
             if (dt != null)
             {
                 foreach (DataRow dr in dt.Rows)
@@ -76,8 +75,7 @@ namespace HighriseHRBusinessLayer
         public List<YearlyLeaveDetails> GetYearlyLeaveDetails(int EmpId)
         {
             List<YearlyLeaveDetails> lstLeaveDetails = new List<YearlyLeaveDetails>();
-            DataTable dt = new DataTable();
-            dt = applicationDL.GetYearlyLeaveDetails(EmpId);
+            DataTable dt = applicationDL.GetYearlyLeaveDetails(EmpId);
             if (dt != null)
             {
                 foreach (DataRow dr in dt.Rows)
@@ -242,8 +240,7 @@ namespace HighriseHRBusinessLayer
         /// </summary>
         public List<VersionAllDataResponse> CheckVersion(int Module_Id)
         {
-            DataTable dt = new DataTable();
-            dt = applicationDL.CheckVersion(Module_Id);
+            DataTable dt = applicationDL.CheckVersion(Module_Id);
             List<VersionAllDataResponse> lstVersionDataResponse = new List<VersionAllDataResponse>();
             foreach (DataRow dr in dt.Rows)
             {
@@ -251,11 +248,7 @@ namespace HighriseHRBusinessLayer
                 objResponse.Version = dr["VersionNo"].ToString();
                 lstVersionDataResponse.Add(objResponse);
             }
-            // This reassignment only gives the same list a new name; the empty list created first
-            // is discarded.
-            List<VersionAllDataResponse> lstUserResponse = new List<VersionAllDataResponse>();
-            lstUserResponse = lstVersionDataResponse;
-            return lstUserResponse;
+            return lstVersionDataResponse;
         }
     }
 }

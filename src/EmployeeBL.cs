@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
 using HighriseHREntity;
 using HighriseHRDataAccessLayer;
 using System.Data;
@@ -31,8 +30,7 @@ namespace HighriseHRBusinessLayer
         /// </summary>
         public List<Employee> GetEmployeesByEmpId(int EmpId)
         {
-            DataTable dt = new DataTable();
-            dt = empDL.GetEmployeesByEmpId(EmpId);
+            DataTable dt = empDL.GetEmployeesByEmpId(EmpId);
 
             List<Employee> lstEmployee = new List<Employee>();
             if (dt != null)
@@ -50,9 +48,7 @@ namespace HighriseHRBusinessLayer
 
         public DataSet GetEmployeeFireBaseId()
         {
-            DataSet ds = new DataSet();
-            ds = empDL.GetEmployeeFireBaseId();
-            return ds;
+            return empDL.GetEmployeeFireBaseId();
         }
 
         public Employee GetEmployeeFireBaseId(int EmpId)
@@ -66,13 +62,7 @@ namespace HighriseHRBusinessLayer
         /// </summary>
         public string[] GetEmployeeFireBaseId(EmployeeFirebaseIdExecuteType employeeFirebaseIdExecuteType, string strIdsByQuamaSeperater)
         {
-            List<Employee> lstEmp = new List<Employee>();
-            DataTable dtFirebase = new DataTable();
-            dtFirebase = empDL.GetEmployeeFireBaseId(employeeFirebaseIdExecuteType, strIdsByQuamaSeperater);
-
-
-            StringBuilder sb = new StringBuilder();
-
+            DataTable dtFirebase = empDL.GetEmployeeFireBaseId(employeeFirebaseIdExecuteType, strIdsByQuamaSeperater);
             // A null table throws here because Rows is read without a check.
             if (dtFirebase.Rows.Count > 0)
             {
@@ -88,11 +78,6 @@ namespace HighriseHRBusinessLayer
             {
                 return new string[0];
             }
-
-
         }
-
-
-
     }
 }

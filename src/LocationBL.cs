@@ -32,8 +32,7 @@ namespace HighriseHRBusinessLayer
         {
             MusterWithLocation objMWL = new MusterWithLocation();
             List<TrackLocationDetails> lstLocations = new List<TrackLocationDetails>();
-            DataSet ds = new DataSet();
-            ds = objLocDL.GetLocationDetailsByEmp(EmpId, Emp_Id_Viewer, Date);
+            DataSet ds = objLocDL.GetLocationDetailsByEmp(EmpId, Emp_Id_Viewer, Date);
             // With no track rows, lstLocations is left at the entity's default value and is not
             // set to an empty list.
             if (ds.Tables[0].Rows.Count > 0)
@@ -72,8 +71,7 @@ namespace HighriseHRBusinessLayer
         {
             MusterWithLocation objMWL = new MusterWithLocation();
             List<TrackLocationDetails> lstLocations = new List<TrackLocationDetails>();
-            DataSet ds = new DataSet();
-            ds = objLocDL.GetAllLocationDetailsByEmp(EmpId, Date);
+            DataSet ds = objLocDL.GetAllLocationDetailsByEmp(EmpId, Date);
             if (ds.Tables[0].Rows.Count > 0)
             {
                 foreach (DataRow dr in ds.Tables[0].Rows)
