@@ -64,12 +64,12 @@ namespace HighriseHRBusinessLayer
         }
         public int SaveMusterApplication(MusterApplication MusterApp)
         {
-            return (applicationDL.SaveMusterApplication(MusterApp));
+            return applicationDL.SaveMusterApplication(MusterApp);
         }
 
         public int SaveLeaveApplication(LeaveApplication LeaveApp)
         {
-            return (applicationDL.SaveLeaveApplication(LeaveApp));
+            return applicationDL.SaveLeaveApplication(LeaveApp);
         }
 
         public List<YearlyLeaveDetails> GetYearlyLeaveDetails(int EmpId)
@@ -124,13 +124,11 @@ namespace HighriseHRBusinessLayer
                         musterApplicationBrowse.MusterEntryDate = Convert.ToDateTime(dr["MusterApp_Date"]).ToShortDateString();
                     }
 
-                    // Same day-month-year rewrite as above; only the space split feeds the parts
-                    // used.
+                    // Same day-month-year rewrite as above.
                     if (dr["Muster_date"].ToString().Contains("-"))
                     {
-                        string[] dateSeprator = dr["Muster_date"].ToString().Split('-');
-                        string[] dateSeprator1 = dr["Muster_date"].ToString().Split(' ');
-                        string[] dateFull = dateSeprator1[0].Split('-');
+                        string[] dateSeprator = dr["Muster_date"].ToString().Split(' ');
+                        string[] dateFull = dateSeprator[0].Split('-');
                         string day = dateFull[0];
                         string mon = dateFull[1];
                         string year = dateFull[2];
@@ -146,10 +144,10 @@ namespace HighriseHRBusinessLayer
                     // Enum.Parse throws.
                     musterApplicationBrowse.Status = (enMusterStatus)Enum.Parse(typeof(enMusterStatus), dr["Status"].ToString());
                     musterApplicationBrowse.ReasonRemarkDesc = dr["MusterApp_Desc"].ToString().Trim();
-                    ((MusterApplication)musterApplicationBrowse).time = Convert.ToInt32(dr["Log_Type"]) == 1 ? Convert.ToDateTime(dr["Sign_In"].ToString() == "" ? null : dr["Sign_In"].ToString()).ToString("h:mm tt") : Convert.ToDateTime(dr["Sign_Out"].ToString() == "" ? null : dr["Sign_Out"]).ToString("h:mm tt");
-                    ((MusterApplication)musterApplicationBrowse).ApplicationFor = (enApplicationFor)Enum.Parse(typeof(enApplicationFor), dr["LogType"].ToString());
                     // Log_Type 1 shows the sign-in time and any other value the sign-out time; an
                     // empty value converts to DateTime.MinValue, shown as 12:00 AM.
+                    musterApplicationBrowse.time = Convert.ToInt32(dr["Log_Type"]) == (int)enApplicationFor.SignIn ? Convert.ToDateTime(dr["Sign_In"].ToString() == "" ? null : dr["Sign_In"].ToString()).ToString("h:mm tt") : Convert.ToDateTime(dr["Sign_Out"].ToString() == "" ? null : dr["Sign_Out"]).ToString("h:mm tt");
+                    musterApplicationBrowse.ApplicationFor = (enApplicationFor)Enum.Parse(typeof(enApplicationFor), dr["LogType"].ToString());
                     musterApplicationBrowse.Remark = dr["Remark"].ToString();
                     lstMusterApplicationBrowse.Add(musterApplicationBrowse);
                 }
