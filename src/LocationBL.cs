@@ -99,7 +99,7 @@ namespace HighriseHRBusinessLayer
         }
 
         /// <summary>
-        /// This functoin will be used to fetch location based on Guid.
+        /// This function will be used to fetch location based on Guid.
         /// </summary>
         public List<LocationAttendance> GetLocationList(int Guid)
         {
